@@ -56,7 +56,7 @@ public class FallingApart : MonoBehaviour
     IEnumerator Meteo()
     {
         yield return new WaitForSeconds(10);
-        int meteo = Random.Range(0, 100);
+        int meteo = Random.Range(0, 101);
         // Only these listed results start a strike, each costing 5 × 5 = 25 health.
         if(meteo == 100 || meteo == 50 || meteo == 25 || meteo == 0 || meteo == 75 )
         {
@@ -69,7 +69,7 @@ public class FallingApart : MonoBehaviour
             }
         }
         else warning.SetActive(false);
-        
+        StartCoroutine(Meteo());
     }
     /// <summary>
     /// Static so the robot can heal without holding a reference; Update clamps the result at 100.

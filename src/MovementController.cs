@@ -136,9 +136,9 @@ public class MovementController : MonoBehaviour
     }
     void OnTriggerEnter(Collider other)
     {
-        if(other.gameObject.tag == "Damage")
+        if(other.gameObject.tag == "Damage" && !canRepair)
         {
-            // Only the most recently entered hole is tracked.
+            // A hole entered while another is tracked is ignored.
             hole = other.gameObject;
             canRepair = true;
         }
@@ -155,6 +155,7 @@ public class MovementController : MonoBehaviour
             hole = null;
             spark.SetActive(false);
             canRepair = false;
+            repairTime = startTime;
         }
         if(other.gameObject.tag == "Recharger")
         {
