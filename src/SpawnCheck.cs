@@ -7,11 +7,11 @@ public class SpawnCheck : MonoBehaviour
     /// <summary>
     /// Stays false for the first 0.2 seconds after spawning.
     /// </summary>
-    bool premanent = false;
+    bool permanent = false;
     // Start is called before the first frame update
     void Start()
     {
-        premanent = false;
+        permanent = false;
         StartCoroutine(CountDown());
     }
     void OnTriggerEnter(Collider other)
@@ -19,7 +19,7 @@ public class SpawnCheck : MonoBehaviour
 
         // A new hole that overlaps an existing one within that window destroys itself, so holes
         // don't stack on the same spot.
-        if(other.gameObject.CompareTag("Damage") && premanent == false)
+        if(other.gameObject.CompareTag("Damage") && permanent == false)
         {
             Destroy(gameObject);
         }
@@ -28,6 +28,6 @@ public class SpawnCheck : MonoBehaviour
     IEnumerator CountDown()
     {
         yield return new WaitForSeconds(0.2f);
-        premanent = true;
+        permanent = true;
     }
 }
