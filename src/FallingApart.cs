@@ -30,7 +30,7 @@ public class FallingApart : MonoBehaviour
         // The field is static, so it keeps its value across scene loads and must be reset here.
         spaceHealth = 100;
         StartCoroutine(SpawnDamage());
-        StartCoroutine(Meteo());                
+        StartCoroutine(Meteor());                
     }
 
     // Update is called once per frame
@@ -53,12 +53,12 @@ public class FallingApart : MonoBehaviour
         spaceHealth = spaceHealth - 1;
         StartCoroutine(SpawnDamage());
     }
-    IEnumerator Meteo()
+    IEnumerator Meteor()
     {
         yield return new WaitForSeconds(10);
-        int meteo = Random.Range(0, 101);
+        int roll = Random.Range(0, 101);
         // Only these listed results start a strike, each costing 5 × 5 = 25 health.
-        if(meteo == 100 || meteo == 50 || meteo == 25 || meteo == 0 || meteo == 75 )
+        if(roll == 100 || roll == 50 || roll == 25 || roll == 0 || roll == 75 )
         {
             warning.SetActive(true);
             for (int i = 0; i < 5; i ++)
@@ -69,7 +69,7 @@ public class FallingApart : MonoBehaviour
             }
         }
         else warning.SetActive(false);
-        StartCoroutine(Meteo());
+        StartCoroutine(Meteor());
     }
     /// <summary>
     /// Static so the robot can heal without holding a reference; Update clamps the result at 100.
